@@ -1,0 +1,206 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using IBS_DAL;
+using J2;
+using J2BasePI;
+using Xunit;
+
+namespace HighlightDuplicateRows_PI.Tests
+{
+    public class ucTransactionTests : IDisposable
+    {
+        private string _StoredSetting = "";
+        private int _Saves = 0;
+        private Form _Form = null;
+
+        // Joins the plug-in as the host does: it hands out and stores the "General" setting through SettingsAction.
+        private ucTransaction CreatePlugin(string storedSetting)
+        {
+            this._StoredSetting = storedSetting;
+            ucTransaction oPlugin = new ucTransaction();
+            oPlugin.SettingsAction += (sender, e) =>
+            {
+                Assert.Equal("General", e.SettingName);
+                if (e.SettingAction == PluginSettingsEventArgs.enumSettingAction.GetSetting)
+                {
+                    e.SettingValue = this._StoredSetting;
+                }
+                else
+                {
+                    this._StoredSetting = e.SettingValue;
+                    this._Saves++;
+                }
+            };
+            return oPlugin;
+        }
+
+        // A shown transaction form: the grid of the transaction's lines with the plug-in on it.
+        private ucTransaction ShowTransactionForm(Transaction2 oTransaction, myDataGridView oGrid)
+        {
+            ucTransaction oPlugin = this.CreatePlugin("");
+            oGrid.AutoGenerateColumns = false;
+            oGrid.AllowUserToAddRows = false;
+            oGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colItemCode", DataPropertyName = "ItemCode" });
+            oGrid.Dock = DockStyle.Fill;
+            oPlugin.Dock = DockStyle.Top;
+            this._Form = new Form();
+            this._Form.Controls.Add(oGrid);
+            this._Form.Controls.Add(oPlugin);
+            oGrid.DataSource = oTransaction.TransactionLines;
+            oPlugin.oGrid = oGrid;
+            oPlugin.oTransaction = oTransaction;
+            this._Form.Show();
+            Application.DoEvents();
+            return oPlugin;
+        }
+
+        private static bool IsHighlighted(myDataGridView oGrid, int intRow)
+        {
+            return oGrid.Rows[intRow].DefaultCellStyle.BackColor != Color.Empty;
+        }
+
+        public void Dispose()
+        {
+            if (this._Form != null)
+            {
+                this._Form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void RepeatedItemCodesAreHighlightedUntilTheyDifferAgain()
+        {
+            Transaction2 oTransaction = new Transaction2();
+            myDataGridView oGrid = new myDataGridView();
+            ucTransaction oPlugin = this.ShowTransactionForm(oTransaction, oGrid);
+
+            oTransaction.TransactionLines.Rows.Add("A");
+            oTransaction.TransactionLines.Rows.Add("B");
+            oTransaction.TransactionLines.Rows.Add("a");
+
+            Assert.True(IsHighlighted(oGrid, 0));
+            Assert.False(IsHighlighted(oGrid, 1));
+            Assert.True(IsHighlighted(oGrid, 2));
+            Assert.True(oPlugin.Visible);
+
+            // The line stays in edit, as while the user types in it: only the grid's CellValueChanged tells the plug-in.
+            ((DataRowView)oGrid.Rows[2].DataBoundItem).BeginEdit();
+            oGrid.Rows[2].Cells["colItemCode"].Value = "C";
+
+            Assert.False(IsHighlighted(oGrid, 0));
+            Assert.False(IsHighlighted(oGrid, 2));
+            Assert.False(oPlugin.Visible);
+        }
+
+        [Fact]
+        public void DeletingADuplicateLineClearsTheOther()
+        {
+            Transaction2 oTransaction = new Transaction2();
+            myDataGridView oGrid = new myDataGridView();
+            ucTransaction oPlugin = this.ShowTransactionForm(oTransaction, oGrid);
+            oTransaction.TransactionLines.Rows.Add("A");
+            oTransaction.TransactionLines.Rows.Add("A");
+            Assert.True(IsHighlighted(oGrid, 0));
+
+            oTransaction.TransactionLines.Rows.RemoveAt(1);
+
+            Assert.False(IsHighlighted(oGrid, 0));
+            Assert.False(oPlugin.Visible);
+        }
+
+        [Fact]
+        public void BlankItemCodesAreNoDuplicates()
+        {
+            Transaction2 oTransaction = new Transaction2();
+            myDataGridView oGrid = new myDataGridView();
+            ucTransaction oPlugin = this.ShowTransactionForm(oTransaction, oGrid);
+
+            oTransaction.TransactionLines.Rows.Add("");
+            oTransaction.TransactionLines.Rows.Add(DBNull.Value);
+            oTransaction.TransactionLines.Rows.Add("");
+
+            Assert.False(IsHighlighted(oGrid, 0));
+            Assert.False(IsHighlighted(oGrid, 2));
+            Assert.False(oPlugin.Visible);
+        }
+
+        [Fact]
+        public void StoredSettingsAreReadAndAnEmptyValueGivesTheDefaults()
+        {
+            Assert.True(this.CreatePlugin("").Enabled);
+            Assert.Equal(100, this.CreatePlugin("").SortOrder);
+
+            ucTransaction oPlugin = this.CreatePlugin("<clsPluginSettings><Enabled>false</Enabled><SortOrder>7</SortOrder></clsPluginSettings>");
+
+            Assert.False(oPlugin.Enabled);
+            Assert.Equal(7, oPlugin.SortOrder);
+        }
+
+        [Fact]
+        public void SettingsThatCannotBeHadEndInTheCodesOwnException()
+        {
+            Exception oUnhandled = Assert.Throws<Exception>(() => new ucTransaction().Enabled);
+            Assert.Equal("Event 'SettingsAction' is not handled!", oUnhandled.Message);
+
+            ucTransaction oPlugin = new ucTransaction();
+            oPlugin.SettingsAction += (sender, e) => { };
+            Exception oNoValue = Assert.Throws<Exception>(() => oPlugin.Enabled);
+            Assert.Equal("Could not get Settings for this Plugin!", oNoValue.Message);
+        }
+
+        [Theory]
+        [InlineData(enumLedger.ltrCustomer, enumSubLedger.ltsInvoice, "ShowInSalesTransactions")]
+        [InlineData(enumLedger.ltrCustomer, enumSubLedger.ltsDelivery, "ShowInSalesDeliveryTransactions")]
+        [InlineData(enumLedger.ltrCustomer, enumSubLedger.ltsOrder, "ShowInSalesOrderTransactions")]
+        [InlineData(enumLedger.ltrSupplier, enumSubLedger.ltsInvoice, "ShowInPurchaseTransactions")]
+        [InlineData(enumLedger.ltrSupplier, enumSubLedger.ltsDelivery, "ShowInPurchaseDeliveryTransactions")]
+        [InlineData(enumLedger.ltrSupplier, enumSubLedger.ltsOrder, "ShowInPurchaseOrderTransactions")]
+        public void EachFormShowsThePluginUnlessItsFlagIsFalse(enumLedger Ledger, enumSubLedger SubLedger, string strFlag)
+        {
+            Assert.True(this.CreatePlugin("").ShowUserControl(Ledger, SubLedger));
+
+            ucTransaction oPlugin = this.CreatePlugin("<clsPluginSettings><" + strFlag + ">false</" + strFlag + "></clsPluginSettings>");
+
+            Assert.False(oPlugin.ShowUserControl(Ledger, SubLedger));
+        }
+
+        [Theory]
+        [InlineData(enumLedger.ltrCustomer, (enumSubLedger)99)]
+        [InlineData(enumLedger.ltrSupplier, (enumSubLedger)99)]
+        [InlineData((enumLedger)99, enumSubLedger.ltsInvoice)]
+        public void OtherFormsDoNotShowThePlugin(enumLedger Ledger, enumSubLedger SubLedger)
+        {
+            Assert.False(this.CreatePlugin("").ShowUserControl(Ledger, SubLedger));
+        }
+
+        [Fact]
+        public void EditedSettingsAreSavedOnlyWhenNotCancelled()
+        {
+            ucTransaction oPlugin = this.CreatePlugin("");
+            oPlugin.PropertyGridSettings += (sender, e) => { };
+            oPlugin.EditSettings();
+            Assert.Equal(0, this._Saves);
+
+            oPlugin.PropertyGridSettings += (sender, e) =>
+            {
+                ((clsPluginSettings)sender).ShowInSalesOrderTransactions = false;
+                e.Cancel = false;
+            };
+            oPlugin.EditSettings();
+
+            Assert.Equal(1, this._Saves);
+            Assert.False(clsPluginSettings.DeserializeFromXML(this._StoredSetting).ShowInSalesOrderTransactions);
+        }
+
+        [Fact]
+        public void AboutShowsTheLogoAndVersionOfTheDll()
+        {
+            ucTransaction oPlugin = this.CreatePlugin("");
+
+            Assert.True(oPlugin.Logo.Width > 0);
+            Assert.Equal(typeof(ucTransaction).Assembly.GetName().Version, oPlugin.AboutVersion);
+        }
+    }
+}

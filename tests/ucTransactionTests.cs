@@ -13,7 +13,9 @@ namespace HighlightDuplicateRows_PI.Tests
     {
         private string _StoredSetting = "";
         private int _Saves = 0;
-        private Form _Form = null;
+        private Form _Form = new Form();
+        private Transaction2 _oTransaction = new Transaction2();
+        private myDataGridView _oGrid = new myDataGridView();
 
         // Joins the plug-in as the host does: it hands out and stores the "General" setting through SettingsAction.
         private ucTransaction CreatePlugin(string storedSetting)
@@ -37,92 +39,82 @@ namespace HighlightDuplicateRows_PI.Tests
         }
 
         // A shown transaction form: the grid of the transaction's lines with the plug-in on it.
-        private ucTransaction ShowTransactionForm(Transaction2 oTransaction, myDataGridView oGrid)
+        private ucTransaction ShowTransactionForm()
         {
             ucTransaction oPlugin = this.CreatePlugin("");
-            oGrid.AutoGenerateColumns = false;
-            oGrid.AllowUserToAddRows = false;
-            oGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colItemCode", DataPropertyName = "ItemCode" });
-            oGrid.Dock = DockStyle.Fill;
-            oPlugin.Dock = DockStyle.Top;
-            this._Form = new Form();
-            this._Form.Controls.Add(oGrid);
+            this._oGrid.AutoGenerateColumns = false;
+            this._oGrid.AllowUserToAddRows = false;
+            this._oGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colItemCode", DataPropertyName = "ItemCode" });
+            this._Form.Controls.Add(this._oGrid);
             this._Form.Controls.Add(oPlugin);
-            oGrid.DataSource = oTransaction.TransactionLines;
-            oPlugin.oGrid = oGrid;
-            oPlugin.oTransaction = oTransaction;
+            this._oGrid.DataSource = this._oTransaction.TransactionLines;
+            oPlugin.oGrid = this._oGrid;
+            oPlugin.oTransaction = this._oTransaction;
             this._Form.Show();
-            Application.DoEvents();
             return oPlugin;
         }
 
-        private static bool IsHighlighted(myDataGridView oGrid, int intRow)
+        private void AddLines(params object[] itemCodes)
         {
-            return oGrid.Rows[intRow].DefaultCellStyle.BackColor != Color.Empty;
+            foreach (object oItemCode in itemCodes)
+            {
+                this._oTransaction.TransactionLines.Rows.Add(oItemCode);
+            }
+        }
+
+        private bool IsHighlighted(int intRow)
+        {
+            return this._oGrid.Rows[intRow].DefaultCellStyle.BackColor != Color.Empty;
         }
 
         public void Dispose()
         {
-            if (this._Form != null)
-            {
-                this._Form.Dispose();
-            }
+            this._Form.Dispose();
         }
 
         [Fact]
         public void RepeatedItemCodesAreHighlightedUntilTheyDifferAgain()
         {
-            Transaction2 oTransaction = new Transaction2();
-            myDataGridView oGrid = new myDataGridView();
-            ucTransaction oPlugin = this.ShowTransactionForm(oTransaction, oGrid);
+            ucTransaction oPlugin = this.ShowTransactionForm();
 
-            oTransaction.TransactionLines.Rows.Add("A");
-            oTransaction.TransactionLines.Rows.Add("B");
-            oTransaction.TransactionLines.Rows.Add("a");
+            this.AddLines("A", "B", "a");
 
-            Assert.True(IsHighlighted(oGrid, 0));
-            Assert.False(IsHighlighted(oGrid, 1));
-            Assert.True(IsHighlighted(oGrid, 2));
+            Assert.True(this.IsHighlighted(0));
+            Assert.False(this.IsHighlighted(1));
+            Assert.True(this.IsHighlighted(2));
             Assert.True(oPlugin.Visible);
 
             // The line stays in edit, as while the user types in it: only the grid's CellValueChanged tells the plug-in.
-            ((DataRowView)oGrid.Rows[2].DataBoundItem).BeginEdit();
-            oGrid.Rows[2].Cells["colItemCode"].Value = "C";
+            ((DataRowView)this._oGrid.Rows[2].DataBoundItem).BeginEdit();
+            this._oGrid.Rows[2].Cells["colItemCode"].Value = "C";
 
-            Assert.False(IsHighlighted(oGrid, 0));
-            Assert.False(IsHighlighted(oGrid, 2));
+            Assert.False(this.IsHighlighted(0));
+            Assert.False(this.IsHighlighted(2));
             Assert.False(oPlugin.Visible);
         }
 
         [Fact]
         public void DeletingADuplicateLineClearsTheOther()
         {
-            Transaction2 oTransaction = new Transaction2();
-            myDataGridView oGrid = new myDataGridView();
-            ucTransaction oPlugin = this.ShowTransactionForm(oTransaction, oGrid);
-            oTransaction.TransactionLines.Rows.Add("A");
-            oTransaction.TransactionLines.Rows.Add("A");
-            Assert.True(IsHighlighted(oGrid, 0));
+            ucTransaction oPlugin = this.ShowTransactionForm();
+            this.AddLines("A", "A");
+            Assert.True(this.IsHighlighted(0));
 
-            oTransaction.TransactionLines.Rows.RemoveAt(1);
+            this._oTransaction.TransactionLines.Rows.RemoveAt(1);
 
-            Assert.False(IsHighlighted(oGrid, 0));
+            Assert.False(this.IsHighlighted(0));
             Assert.False(oPlugin.Visible);
         }
 
         [Fact]
         public void BlankItemCodesAreNoDuplicates()
         {
-            Transaction2 oTransaction = new Transaction2();
-            myDataGridView oGrid = new myDataGridView();
-            ucTransaction oPlugin = this.ShowTransactionForm(oTransaction, oGrid);
+            ucTransaction oPlugin = this.ShowTransactionForm();
 
-            oTransaction.TransactionLines.Rows.Add("");
-            oTransaction.TransactionLines.Rows.Add(DBNull.Value);
-            oTransaction.TransactionLines.Rows.Add("");
+            this.AddLines("", DBNull.Value, "");
 
-            Assert.False(IsHighlighted(oGrid, 0));
-            Assert.False(IsHighlighted(oGrid, 2));
+            Assert.False(this.IsHighlighted(0));
+            Assert.False(this.IsHighlighted(2));
             Assert.False(oPlugin.Visible);
         }
 

@@ -171,6 +171,7 @@ namespace HighlightDuplicateRows_PI.Tests
         public void EditedSettingsAreSavedOnlyWhenNotCancelled()
         {
             ucTransaction oPlugin = this.CreatePlugin("");
+            Assert.True(oPlugin.ShowUserControl(enumLedger.ltrCustomer, enumSubLedger.ltsOrder));
             oPlugin.PropertyGridSettings += (sender, e) => { };
             oPlugin.EditSettings();
             Assert.Equal(0, this._Saves);
@@ -184,6 +185,7 @@ namespace HighlightDuplicateRows_PI.Tests
 
             Assert.Equal(1, this._Saves);
             Assert.False(clsPluginSettings.DeserializeFromXML(this._StoredSetting).ShowInSalesOrderTransactions);
+            Assert.False(oPlugin.ShowUserControl(enumLedger.ltrCustomer, enumSubLedger.ltsOrder));
         }
 
         [Fact]

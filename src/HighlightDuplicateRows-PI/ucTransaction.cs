@@ -91,6 +91,7 @@ namespace HighlightDuplicateRows_PI
                     e.SettingAction = PluginSettingsEventArgs.enumSettingAction.SaveSetting;
 
                     RaiseSettingAction(ref e);
+                    _Settings = oSettings;
                 }
             }
         }

@@ -107,6 +107,26 @@ namespace HighlightDuplicateRows_PI.Tests
         }
 
         [Fact]
+        public void OnlyTheTransactionNowOnTheFormIsFollowed()
+        {
+            ucTransaction oPlugin = this.ShowTransactionForm();
+            Transaction2 oNext = new Transaction2();
+            oNext.TransactionLines.Rows.Add("B");
+            oNext.TransactionLines.Rows.Add("B");
+            this._oGrid.DataSource = oNext.TransactionLines;
+            oPlugin.oTransaction = oNext;
+
+            // A change to the transaction that was on the form before checks nothing.
+            this.AddLines("A");
+            Assert.False(this.IsHighlighted(0));
+
+            oNext.TransactionLines.Rows.Add("C");
+            Assert.True(this.IsHighlighted(0));
+
+            oPlugin.oTransaction = null;
+        }
+
+        [Fact]
         public void BlankItemCodesAreNoDuplicates()
         {
             ucTransaction oPlugin = this.ShowTransactionForm();

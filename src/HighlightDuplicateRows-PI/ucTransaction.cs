@@ -175,8 +175,15 @@ namespace HighlightDuplicateRows_PI
             set
             {
                 GetSettings();
+                if (_oTransaction != null)
+                {
+                    _oTransaction.TransactionLinesChanged -= TranLinesChanged;
+                }
                 _oTransaction = value;
-                _oTransaction.TransactionLinesChanged += TranLinesChanged;
+                if (_oTransaction != null)
+                {
+                    _oTransaction.TransactionLinesChanged += TranLinesChanged;
+                }
             }
         }
 

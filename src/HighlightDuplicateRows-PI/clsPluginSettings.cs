@@ -141,22 +141,22 @@ namespace HighlightDuplicateRows_PI
 
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(clsPluginSettings));
 
-            using (MemoryStream eventMemoryStream = new MemoryStream())
+            using (MemoryStream xmlMemoryStream = new MemoryStream())
             {
-                eventMemoryStream.Write(System.Text.Encoding.ASCII.GetBytes(XMLString), 0, XMLString.Length);
+                xmlMemoryStream.Write(System.Text.Encoding.ASCII.GetBytes(XMLString), 0, XMLString.Length);
 
-                eventMemoryStream.Seek(0, SeekOrigin.Begin);
+                xmlMemoryStream.Seek(0, SeekOrigin.Begin);
 
-                if (eventMemoryStream.Length > 0)
+                if (xmlMemoryStream.Length > 0)
                 {
-                    o = (clsPluginSettings)xmlSerializer.Deserialize(eventMemoryStream);
+                    o = (clsPluginSettings)xmlSerializer.Deserialize(xmlMemoryStream);
                 }
                 else
                 {
                     o = new clsPluginSettings();
                 }
 
-                eventMemoryStream.Close();
+                xmlMemoryStream.Close();
             }
 
             return o;
@@ -170,13 +170,13 @@ namespace HighlightDuplicateRows_PI
             {
                 XmlSerializer xmlSerializer = new XmlSerializer(this.GetType());
 
-                using (MemoryStream eventMemoryStream = new MemoryStream())
+                using (MemoryStream xmlMemoryStream = new MemoryStream())
                 {
-                    xmlSerializer.Serialize(eventMemoryStream, this);
+                    xmlSerializer.Serialize(xmlMemoryStream, this);
 
-                    eventMemoryStream.Seek(0, SeekOrigin.Begin);
-                    rtnValue = new StreamReader(eventMemoryStream, System.Text.Encoding.UTF8).ReadToEnd();
-                    eventMemoryStream.Close();
+                    xmlMemoryStream.Seek(0, SeekOrigin.Begin);
+                    rtnValue = new StreamReader(xmlMemoryStream, System.Text.Encoding.UTF8).ReadToEnd();
+                    xmlMemoryStream.Close();
                 }
             }
             catch (Exception)
